@@ -80,13 +80,6 @@ public class BTCButton : MonoBehaviour
 
     void Update()
     {
-        // The upgrade needs money at the checkpoint and both item counts exactly at their caps;
-        // PlaceNum 3 is the last place.
-        if (money >= MoneyCheckPoint && VgaCount == CostItem.VgaFull && MinerCount == CostItem.MinerFull && PlaceNum < 3)
-        {
-            UpgradeButton.SetActive(true);
-        }
-
         // Runs every frame, so caps and checkpoint always follow PlaceNum, including values loaded
         // from a save.
         if (PlaceNum == 1)
@@ -116,6 +109,13 @@ public class BTCButton : MonoBehaviour
             MoneyCheckPoint = 100000000;
             CostItem.VgaFull = 1000;
             CostItem.MinerFull = 1000;
+        }
+
+        // The upgrade needs money at the checkpoint and both item counts exactly at their caps;
+        // PlaceNum 3 is the last place.
+        if (money >= MoneyCheckPoint && VgaCount == CostItem.VgaFull && MinerCount == CostItem.MinerFull && PlaceNum < 3)
+        {
+            UpgradeButton.SetActive(true);
         }
     }
 
