@@ -120,7 +120,7 @@ public static class Player
 
         var coin = new GameObject("Coin") { tag = "Coin" };
         Engine.Objects.Remove(coin); // a prefab, kept out of the scene
-        coin.AddComponent<Coin>().speed = 300;
+        coin.AddComponent<Coin>().speed = 5;
         coin.AddComponent<Rigidbody2D>();
         coin.AddComponent<Collider2D>();
         var spawn = btc.gameObject.AddComponent<ClickSpawn>();

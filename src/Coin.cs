@@ -8,9 +8,7 @@ public class Coin : MonoBehaviour
     void Start()
     {
         rg2d = GetComponent<Rigidbody2D>();
-        // Velocity is set once, and scaling by Time.deltaTime makes it depend on the frame rate at
-        // spawn.
-        rg2d.velocity = Vector2.down * speed * Time.deltaTime; //ทาให้เหรียญตก
+        rg2d.velocity = Vector2.down * speed; //ทาให้เหรียญตก
     }
     void Update()
     {

@@ -138,11 +138,6 @@ namespace UnityEngine
         public static int Range(int minInclusive, int maxExclusive) => random.Next(minInclusive, maxExclusive);
     }
 
-    public static class Time
-    {
-        public static float deltaTime => 1f / Engine.FramesPerSecond;
-    }
-
     /// <summary>
     /// Keeps its values in the file at FilePath, which the player sets, as Unity keeps them per user.
     /// </summary>
