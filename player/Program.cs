@@ -146,8 +146,8 @@ public static class Player
         shop.Panel = Art("Shop panel");
         Button("shop", shop.OnClickBuy, null);
         Button("close", shop.OnClickClose, shop.Panel);
-        Button("vga", Item(shop.Panel, 100, 1, "Click", btc, play).BuyItem, shop.Panel);
-        Button("miner", Item(shop.Panel, 1000, 60, "Sec", btc, play).BuyItemMiner, shop.Panel);
+        Button("vga", Item(shop.Panel, "VGA", 100, 1, "Click", btc, play).BuyItem, shop.Panel);
+        Button("miner", Item(shop.Panel, "Miner", 1000, 60, "Sec", btc, play).BuyItemMiner, shop.Panel);
         btc.UpgradeButton = Button("upgrade", btc.UpgradePlace, null);
 
         var achievements = new GameObject("Achievements");
@@ -168,10 +168,10 @@ public static class Player
         money.MoneyAchievementCheckValue = 100000;
     }
 
-    static CostItem Item(GameObject panel, float cost, float power, string pre, BTCButton btc, PlaySound play)
+    // The items sit beside the panel, not in it, so they load and save their cost while it is closed.
+    static CostItem Item(GameObject panel, string name, float cost, float power, string pre, BTCButton btc, PlaySound play)
     {
-        var item = new GameObject("Item").AddComponent<CostItem>();
-        item.transform.parent = panel.transform;
+        var item = new GameObject(name).AddComponent<CostItem>();
         item.txt = Label(panel);
         item.Cost = cost;
         item.Power = power;

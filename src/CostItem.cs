@@ -20,12 +20,12 @@ public class CostItem : MonoBehaviour
 
     private void Start()
     {
-
+        Cost = PlayerPrefs.GetFloat("Cost." + name, Cost);
     }
 
     private void OnApplicationQuit()
     {
-        PlayerPrefs.SetFloat("Cost", Cost);
+        PlayerPrefs.SetFloat("Cost." + name, Cost);
     }
 
     private void Update()

@@ -192,15 +192,18 @@ public class JobTests : IDisposable
         Lines("start", "shop");
         Game().money = 2000;
         Game().PlaceNum = 2;
-        Lines("vga", "miner", "click", "quit");
+        Lines("vga", "miner", "close", "click", "quit");
         Player.Title();
         var screen = Player.Line("start");
-        Assert.Contains("BTC : 5", screen);
+        Assert.Contains("BTC : 6", screen);
         Assert.Contains("BTCPerClick : 2", screen);
         Assert.Contains("BTCPerSce : 60", screen);
         Assert.Contains("Money : 900฿", screen);
         Assert.Contains("VGA 1 / 50", screen);
         Assert.Contains("Miner 1 / 25", screen);
         Assert.Contains("[Small Office]", screen);
+        screen = Player.Line("shop");
+        Assert.Contains("Cost 105 ฿", screen);
+        Assert.Contains("Cost 1,050 ฿", screen);
     }
 }
