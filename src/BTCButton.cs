@@ -12,8 +12,8 @@ public class BTCButton : MonoBehaviour
     public Text BTCPerClickTxt;
     private float BTCPerClick = 1;
     public Text BTCPreSceTxt;
-    private float BTCPerSce;
-    private float BTCPreSceCout;
+    private float BTCPerTick;
+    private float BTCPerSec;
     public Text MoneyTxt;
 
     public Text VgaCount_VgaFull;
@@ -44,8 +44,8 @@ public class BTCButton : MonoBehaviour
         BTC = PlayerPrefs.GetFloat("BTC");
         // Passing the field as default keeps 1 per click on a first run, when no save exists.
         BTCPerClick = PlayerPrefs.GetFloat("BTCPerClick", BTCPerClick);
-        BTCPerSce = PlayerPrefs.GetFloat("BTCPerSce");
-        BTCPreSceCout = PlayerPrefs.GetFloat("BTCPreSceCout");
+        BTCPerTick = PlayerPrefs.GetFloat("BTCPerSce");
+        BTCPerSec = PlayerPrefs.GetFloat("BTCPreSceCout");
 
         money = PlayerPrefs.GetFloat("money");
 
@@ -64,8 +64,8 @@ public class BTCButton : MonoBehaviour
     {
         PlayerPrefs.SetFloat("BTC", BTC);
         PlayerPrefs.SetFloat("BTCPerClick", BTCPerClick);
-        PlayerPrefs.SetFloat("BTCPerSce", BTCPerSce);
-        PlayerPrefs.SetFloat("BTCPreSceCout", BTCPreSceCout);
+        PlayerPrefs.SetFloat("BTCPerSce", BTCPerTick);
+        PlayerPrefs.SetFloat("BTCPreSceCout", BTCPerSec);
 
         PlayerPrefs.SetFloat("money", money);
         PlayerPrefs.SetInt("MoneyCheckPoint", MoneyCheckPoint);
@@ -167,19 +167,19 @@ public class BTCButton : MonoBehaviour
     }
 
     /// <summary>
-    /// BTCPreSceCout keeps the displayed total; BTCPerSce gets one sixtieth of it per tick, e.g. 60
+    /// BTCPerSec keeps the displayed total; BTCPerTick gets one sixtieth of it per tick, e.g. 60
     /// adds 1 per tick.
     /// </summary>
     public void AddMining(float addMiningValue)
     {
-        BTCPreSceCout = addMiningValue + BTCPreSceCout;
+        BTCPerSec = addMiningValue + BTCPerSec;
         addMiningValue = addMiningValue / 60;
-        BTCPerSce = addMiningValue + BTCPerSce;
+        BTCPerTick = addMiningValue + BTCPerTick;
     }
 
     public void BTCAutoMining()
     {
-        BTC = BTC + BTCPerSce;
+        BTC = BTC + BTCPerTick;
         TextUpdate();
     }
 
@@ -205,6 +205,6 @@ public class BTCButton : MonoBehaviour
     {
         BTCPerClickTxt.text = "BTCPerClick : " + BTCPerClick;
         MoneyTxt.text = ("Money : " + money.ToString("N0") + "฿");
-        BTCPreSceTxt.text = "BTCPerSce : " + BTCPreSceCout;
+        BTCPreSceTxt.text = "BTCPerSce : " + BTCPerSec;
     }
 }
