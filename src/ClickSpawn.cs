@@ -22,10 +22,10 @@ public class ClickSpawn : MonoBehaviour
     private void SpawningCoin()
     {
         // The int overload of Random.Range excludes the upper bound, so every index is valid.
-        int _enemy = Random.Range(0, enemyPositions.Length);
-        GameObject spawnedCoin = Instantiate(enemies, enemyPositions[_enemy].transform.position, Quaternion.identity);
+        int spawnIndex = Random.Range(0, enemyPositions.Length);
+        GameObject spawnedCoin = Instantiate(enemies, enemyPositions[spawnIndex].transform.position, Quaternion.identity);
         // Parents the coin to its spawn point so it moves with that transform.
-        spawnedCoin.transform.parent = enemyPositions[_enemy];
+        spawnedCoin.transform.parent = enemyPositions[spawnIndex];
 
     }
 }
